@@ -222,9 +222,9 @@ public class NativeManager: MonoBehaviour, IEntity
         Vector3 fixedDir = new Vector3(direction.x, -1.0f, direction.z);
         // move in the given direction
         fixedDir = Vector3.Normalize(fixedDir);
-        // Move shifts the agent directly each frame, without pathfinding, at speed units per
-        // second.
-        navMeshAgent.Move(fixedDir * speed * Time.deltaTime);
+        // Move shifts the agent directly each frame, without pathfinding, at the agent's speed
+        // (speed in a chase, 4 going home) in units per second.
+        navMeshAgent.Move(fixedDir * navMeshAgent.speed * Time.deltaTime);
 
         float targetRotation = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0f, targetRotation, 0f), rotationSpeed * Time.deltaTime);

@@ -197,13 +197,13 @@ public class SaveManager : MonoBehaviour
         {
             IslandData data = JsonUtility.FromJson<IslandData>(File.ReadAllText(Constants.path2));
             Debug.Log("loadin");
+            // Runs before the saved spawn points are instantiated, and also when the lists do
+            // not match.
+            proceduralGenerator.placeEnvironmentalObjects();
             // Spawn points are restored only when names and positions have the same length.
             // Otherwise they are skipped, but structures below are still restored.
             if (data.SpawnPointsLocation.Count == data.SpawnPointsName.Count)
             {
-                // Runs before the saved spawn points are instantiated, and also when the lists do
-                // not match.
-                proceduralGenerator.placeEnvironmentalObjects();
                 for (int i = 0; i < data.SpawnPointsLocation.Count; i++)
                 {
                     // Each saved name must be a key in stringToSpawnPoint.
