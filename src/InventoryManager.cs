@@ -14,7 +14,10 @@ public class InventoryManager : MonoBehaviour
     /// </summary>
     public (List<string>, List<int>, List<int>, List<int>) GetItemsInInventory()
     {
-        (List<string> names, List<int> counts, List<int> durability, List<int> modifiers) = (new List<string>(), new List<int>(), new List<int>(), new List<int>());
+        List<string> names = new List<string>();
+        List<int> counts = new List<int>();
+        List<int> durability = new List<int>();
+        List<int> modifiers = new List<int>();
         foreach ((Item item, int count, int itemDurability) in Player.inventory)
         {
             names.Add(item.name);

@@ -37,13 +37,13 @@ public class SaveTests : GameTest
         Assert.Equal("Spear", saved.weaponMelee.name);
         Assert.Null(saved.shield);
 
-        IslandData saved2 = Read<IslandData>(Constants.path2);
+        IslandData savedIsland = Read<IslandData>(Constants.path2);
         GameObject[] live = { generator.Trees[0], generator.IronStones[0], generator.CoalStones[0], generator.FiberCrops[0], generator.Bushes[0], generator.Animals[0] };
-        Assert.Equal(new[] { "Tree(Clone)", "IronStone(Clone)", "CoalStone(Clone)", "FiberCrop(Clone)", "Bush(Clone)", "Boar(Clone)" }, saved2.SpawnPointsName);
-        Assert.Equal(live.Select(obj => obj.transform.position), saved2.SpawnPointsLocation);
-        Assert.Equal(5, saved2.SpawnPointsTime.Count);
-        Assert.Equal(new[] { Constants.BuildingType.Shelter }, saved2.StructuresType);
-        Assert.Equal(new[] { true }, saved2.StructuresBuild);
+        Assert.Equal(new[] { "Tree(Clone)", "IronStone(Clone)", "CoalStone(Clone)", "FiberCrop(Clone)", "Bush(Clone)", "Boar(Clone)" }, savedIsland.SpawnPointsName);
+        Assert.Equal(live.Select(obj => obj.transform.position), savedIsland.SpawnPointsLocation);
+        Assert.Equal(5, savedIsland.SpawnPointsTime.Count);
+        Assert.Equal(new[] { Constants.BuildingType.Shelter }, savedIsland.StructuresType);
+        Assert.Equal(new[] { true }, savedIsland.StructuresBuild);
     }
 
     [Fact]
