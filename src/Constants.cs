@@ -10,11 +10,6 @@ public static class Constants
     public enum UsableItemType { MeleeWeapon, RangedWeapon, Shield, Armor }
     public enum BuildingType { Shelter, Workbench }
 
-    /// <summary>
-    /// Where returning natives head; every native sets it at start.
-    /// </summary>
-    public static Vector3 centerPoint;
-
     // Names of the sounds that AudioManager plays.
     public static List<string> punchSounds = new List<string> { "punch1", "punch2" };
     public static List<string> painSounds = new List<string> { "pain1", "pain2" };

@@ -84,9 +84,8 @@ public class NativeManager: MonoBehaviour, IEntity
 
         transform.position = currentPos;
 
-        // Shared static: every native overwrites it, so the last one to start decides where all
-        // returning natives head.
-        Constants.centerPoint = (ZoneTopRight + ZoneTopLeft + ZonebotLeft + ZonebotRight) / 4.0f;
+        // Each native heads back to the center of its own zone.
+        ZoneCenter = (ZoneTopRight + ZoneTopLeft + ZonebotLeft + ZonebotRight) / 4.0f;
     }
 
     void Update()
@@ -159,7 +158,7 @@ public class NativeManager: MonoBehaviour, IEntity
                     break;
                 }
                     
-                moveNativeInDirection(Constants.centerPoint - transform.position);
+                moveNativeInDirection(ZoneCenter - transform.position);
                 break;
         }
     }

@@ -254,7 +254,7 @@ public class SaveManager : MonoBehaviour
                             // An infinite search radius finds the nearest navmesh point to the
                             // saved position, however far away it is. The result of the search is
                             // not checked.
-                            NavMesh.SamplePosition(data.SpawnPointsLocation[i], out hit, Mathf.Infinity, navMeshSurface.layerMask);
+                            NavMesh.SamplePosition(data.SpawnPointsLocation[i], out hit, Mathf.Infinity, NavMesh.AllAreas);
                             Debug.Log("nowwww");
                             navMeshAgent.Warp(hit.position);
                         }

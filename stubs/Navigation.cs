@@ -10,6 +10,8 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
+        public const int AllAreas = -1;
+
         // The nearest point of the terrain's surface; false when there is none within maxDistance.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
@@ -93,6 +95,5 @@ namespace Unity.AI.Navigation
 {
     public class NavMeshSurface : UnityEngine.MonoBehaviour
     {
-        public int layerMask = -1;
     }
 }

@@ -98,9 +98,8 @@ public class NativeTests : GameTest
     }
 
     [Fact]
-    public void Gives_up_when_the_enemy_is_gone_or_too_far_and_goes_home_at_speed_4()
+    public void Gives_up_when_the_enemy_is_gone_or_too_far_and_goes_home_to_its_own_zone_at_speed_4()
     {
-        // The last native to start sets the point that returning natives head for.
         NativeManager chaser = native, returner = island.natives[1];
         Engine.Run(0.05f);
         NavMeshAgent returnerAgent = returner.GetComponent<NavMeshAgent>();
@@ -117,17 +116,21 @@ public class NativeTests : GameTest
 
         Vector3 from = returner.transform.position;
         Engine.Run(1f);
-        float closer = Vector3.Distance(from, Constants.centerPoint) - Vector3.Distance(returner.transform.position, Constants.centerPoint);
+        float closer = Vector3.Distance(from, returner.ZoneCenter) - Vector3.Distance(returner.transform.position, returner.ZoneCenter);
         Assert.InRange(closer, 3.8f, 4.05f);
         Engine.Run(8f);
         Assert.NotEqual(firstRoam, returnerAgent.destination);
         Assert.InRange(returnerAgent.destination.z, 100, 130);
         Assert.False(returner.GetComponent<Animator>().GetBool("IsRunning"));
 
+        // The first native to start heads for its own zone, not the one that started last.
         NavMeshAgent chaserAgent = chaser.GetComponent<NavMeshAgent>();
         Assert.Equal(8, chaserAgent.speed);
         Engine.Run(1f);
         Assert.Equal(4, chaserAgent.speed);
+        Engine.Run(30f);
+        Assert.InRange(chaser.transform.position.x, 100, 130);
+        Assert.InRange(chaser.transform.position.z, 100, 130);
     }
 
     [Fact]
