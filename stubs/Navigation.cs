@@ -66,7 +66,7 @@ namespace UnityEngine.AI
         // Shifts the agent without a path, kept on the navmesh.
         public void Move(Vector3 offset)
         {
-            NavMesh.SamplePosition(transform.position + offset, out NavMeshHit hit, Mathf.Infinity, -1);
+            NavMesh.SamplePosition(transform.position + offset, out NavMeshHit hit, Mathf.Infinity, NavMesh.AllAreas);
             transform.position = hit.position;
         }
 
