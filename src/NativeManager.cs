@@ -259,9 +259,7 @@ public class NativeManager: MonoBehaviour, IEntity
         // A hit equal to or above the remaining HP kills outright, so HP never reaches 0 or below.
         if (damage < HP) {
             HP -= damage;
-            float actualHP = HP / maxHP;
-            float newVal = 1.0f - actualHP;
-            HPslider.value = newVal;
+            HPslider.value = 1.0f - (HP / maxHP);
         } else {
             audioManager.PlaySound(Constants.deathSounds[Random.Range(0, Constants.deathSounds.Count)]);
             Destroy(gameObject);
